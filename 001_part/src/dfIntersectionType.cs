@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Intersecting means a partial overlap, and Inside means full containment.
+/// </summary>
+public enum dfIntersectionType
+{
+	None,
+	Inside,
+	Intersecting
+}

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class NewBehaviourScript : MonoBehaviour
+{
+	public NewBehaviourScript()
+	{
+		deadZone = 0.15f;
+		speed = 1.5f;
+	}
+
+	public virtual void Start()
+	{
+		player = GameObject.Find("Player").transform;
+	}
+
+	public virtual void FixedUpdate()
+	{
+		Vector3 vector = transform.position;
+		vector.x = player.position.x + offset;
+		// Only x is replaced, so the distance is purely horizontal; within deadZone the camera
+		// holds still.
+		if (!(Vector3.Distance(vector, player.position) <= deadZone))
+		{
+			// Lerp clamps t to 1, so large steps snap to the target.
+			transform.position = Vector3.Lerp(transform.position, vector, speed * Time.fixedDeltaTime);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
