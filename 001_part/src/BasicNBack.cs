@@ -591,7 +591,7 @@ public class BasicNBack : MonoBehaviour {
 	for (int i = 0; i < choicesQueue.Count; i++) {
 	list = list + choicesQueue [i] + " ";
 	}
-	Debug.Log ("Array: " + list);
+	UnityEngine.Debug.Log ("Array: " + list);
 	}
 
 	private void ShowNext() {

@@ -4,6 +4,11 @@ using UnityEngine;
 [Serializable]
 public partial class NewBehaviourScript : MonoBehaviour
 {
+	public float deadZone;
+	public float speed;
+	public float offset;
+	public Transform player;
+
 	public NewBehaviourScript()
 	{
 		deadZone = 0.15f;

@@ -4,6 +4,13 @@ using UnityEngine;
 [Serializable]
 public partial class Pulse : MonoBehaviour
 {
+	public float growSize;
+	public float duration;
+	public Transform player;
+	public Vector3 minGlowSize;
+	public Vector3 maxGlowSize;
+	public float startTime;
+
 	public Pulse()
 	{
 		growSize = 1.07f;
