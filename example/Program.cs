@@ -9,9 +9,13 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        string[] rest = new string[Math.Max(0, args.Length - 1)];
-        Array.Copy(args, 1, rest, 0, rest.Length);
-        Scene scene = args.Length > 0 ? Scene.start(args[0], rest) : null;
+        Scene scene = null;
+        if (args.Length > 0)
+        {
+            string[] rest = new string[args.Length - 1];
+            Array.Copy(args, 1, rest, 0, rest.Length);
+            scene = Scene.start(args[0], rest);
+        }
         if (scene == null)
         {
             Console.WriteLine("usage: SCENE [name=value ...], where SCENE is one of: " + Scene.names());
