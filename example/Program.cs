@@ -2,6 +2,7 @@
 // command a line typed on standard input; `quit` ends the run, and so does the scene's own end.
 using System;
 using System.Collections.Concurrent;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 
@@ -24,8 +25,9 @@ public static class Program
         ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
         Thread reader = new Thread(delegate()
         {
+            StreamReader input = new StreamReader(Console.OpenStandardInput());
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while ((line = input.ReadLine()) != null)
             {
                 lines.Enqueue(line.Trim());
             }

@@ -216,6 +216,11 @@ public class StopTask : MonoBehaviour
         blueCube.renderer.enabled = false;
         focusCube.renderer.enabled = false;
         currentCube = null;
+
+        _t1 = new Thread(seperateThread);
+        _t1.IsBackground = true;
+        _t1.Start();
+        StartCoroutine(WatchForEndOfFrame());
     }
     /// <summary>
     /// Polls with no wait between calls until quitTesting sets cancelFlag. In keyboard mode the
@@ -806,6 +811,7 @@ public class StopTask : MonoBehaviour
         Time.timeScale = 1;
         if (!exported)
         {
+                                ApplicationModel.exportfile("StopTask", ApplicationModel.data.getString());
                                 exported = true;
         }
         BlockEnd = null;
