@@ -31,13 +31,7 @@ public class StopTaskScene : Scene
             connectPad();
         }
         filesBefore = new List<string>(Directory.GetFiles("data"));
-        red = sprite("red");
-        blue = sprite("blue");
-        focus = sprite("focus");
-        stop = sprite("stop");
-        GameObject game = new GameObject("StopTask");
-        game.AddComponent<AudioSource>();
-        task = wire(game.AddComponent<StopTaskSimpleGame>());
+        task = wire<StopTaskSimpleGame>();
         task.BlockEnd += delegate()
         {
             printAnswers();
@@ -53,10 +47,17 @@ public class StopTaskScene : Scene
     }
 
     /// <summary>
-    /// The four cubes as the scene hands them to a stop task.
+    /// The task on its object with the stop sound, and the four cubes it shows.
     /// </summary>
-    public T wire<T>(T stopTask) where T : StopTask
+    public T wire<T>() where T : StopTask
     {
+        red = sprite("red");
+        blue = sprite("blue");
+        focus = sprite("focus");
+        stop = sprite("stop");
+        GameObject game = new GameObject(typeof(T).Name);
+        game.AddComponent<AudioSource>();
+        T stopTask = game.AddComponent<T>();
         stopTask.redCube = red;
         stopTask.blueCube = blue;
         stopTask.focusCube = focus;

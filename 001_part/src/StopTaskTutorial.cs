@@ -209,9 +209,10 @@ public class StopTaskTutorial : StopTaskSimpleGame {
             fixate.IsVisible = false;
             bg.IsVisible = false;
             nextButton.IsVisible = false;
-            // enterState makes the state machine re-enter FOCUSSHOW, with a 2000 fixation time.
+            // enterState starts a trial at once (WAITINGBEFORETIME is 0 below), with a 2000
+            // fixation time.
             FOCUSSHOWTIME = 2000;
-            currentState = ProjectState.FOCUSSHOW;
+            currentState = ProjectState.WAITINGBEFORE;
             enterState = true;
             choice = 0.1f;
             randomChoice = false;
