@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The player of the runner (DASH) game. It runs right at runSpeed, which grows by
 /// gradiualIncrease each second, jumps on the Jump button and scores for the distance run.
-/// Trainer powers are set up at start and told each frame whether it is rising or falling.
+/// Trainer powers are set up at start and told each frame whether it is rising or falling, which
+/// isRising and isFalling keep for the game's other reports.
 /// </summary>
 public class Runner : MonoBehaviour {
 
@@ -23,6 +24,8 @@ public class Runner : MonoBehaviour {
     public bool shoeGiveGems;
     public bool switchedHurt;
     public bool isUp;
+    public bool isRising;
+    public bool isFalling;
 
     public float score;
     public int gems;
@@ -64,8 +67,8 @@ public class Runner : MonoBehaviour {
 
         // Vertical arc: the start speed sqrt(2 g h) peaks at jumpHeight, then gravity brings it
         // back to groundY.
-        bool rising = false;
-        bool falling = false;
+        isRising = false;
+        isFalling = false;
         if (isUp)
         {
             Vector3 pos = transform.position;
@@ -79,11 +82,11 @@ public class Runner : MonoBehaviour {
             }
             else if (verticalSpeed > 0f)
             {
-                rising = true;
+                isRising = true;
             }
             else
             {
-                falling = true;
+                isFalling = true;
             }
             transform.position = pos;
         }
@@ -107,7 +110,7 @@ public class Runner : MonoBehaviour {
 
         if (Globals.trainer != null)
         {
-            Globals.trainer.applyPowers(TrainerBasic.State.onUpdate, false, rising, falling);
+            Globals.trainer.applyPowers(TrainerBasic.State.onUpdate, false, isRising, isFalling);
         }
     }
 

@@ -38,6 +38,7 @@ public class Torpedo : MonoBehaviour
 		// Height ranges from 0.6 to 2.6. The torpedo later fires at this same height.
 		float yPos = UnityEngine.Random.Range(0.0f, 2.0f) + 0.6f;
 		indicator.transform.position = new Vector3(indicator.transform.position.x, yPos, 0f);
+		indicator.SetActive(true);
 
 		double waited = 0;
 		while (waited <= 3.0)
