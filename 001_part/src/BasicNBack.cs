@@ -201,6 +201,10 @@ public class BasicNBack : MonoBehaviour {
 
 		fixate.renderer.enabled = false;
 		Globals.nbacktype = nbacktype;
+		_t1 = new Thread(seperateThread);
+		_t1.IsBackground = true;
+		_t1.Start();
+		StartCoroutine(WatchForEndOfFrame());
 
 
 	}
@@ -263,9 +267,9 @@ public class BasicNBack : MonoBehaviour {
 
 				
 				currentState = ProjectState.FOCUSSHOW;
-				// Stored as start minus now, so it is zero or negative. Example: started at 4000
-				// and ended at 5000 gives -1000.
-				waitingEvent.duration = waitingEvent.time - overallStopWatch.ElapsedMilliseconds;
+				// Stored as now minus start. Example: started at 4000 and ended at 5000 gives
+				// 1000.
+				waitingEvent.duration = overallStopWatch.ElapsedMilliseconds - waitingEvent.time;
 				
 			}
 		} 
@@ -307,7 +311,7 @@ public class BasicNBack : MonoBehaviour {
 				currentState = ProjectState.SYMBOLSHOW;
 				fixate.renderer.enabled = false;
 				if(FOCUSSHOWTIME > 0){
-					focusEvent.duration = focusEvent.time - overallStopWatch.ElapsedMilliseconds;
+					focusEvent.duration = overallStopWatch.ElapsedMilliseconds - focusEvent.time;
 					ApplicationModel.data.addEvent(focusEvent);
 				}
 			}
@@ -319,6 +323,7 @@ public class BasicNBack : MonoBehaviour {
 				
 				timePassed = overallStopWatch.ElapsedMilliseconds + WAITEDTIME;
 				waitingForTouch = true;
+				waitingForInput = true;
 				enterState = false;
 				symbolEvent = new StopTaskEvent (trialsCount);
 				symbolEvent.type = StopTaskEvent.STOPTASKEVENTTYPE.SYMBOL;
@@ -665,7 +670,7 @@ public class BasicNBack : MonoBehaviour {
 			StopAllCoroutines ();
 			cancelFlag = true;
 			if (!exported) {
-					
+					ApplicationModel.exportfile("NBack", ApplicationModel.data.getString());
 					exported = true;
 		}
 			if (DoneTesting != null) {
