@@ -125,11 +125,14 @@ public class StopTaskScene : Scene
 
     public void printAnswers()
     {
-        List<StopData> logged = ApplicationModel.data.stopData;
-        for (; answers < logged.Count; answers++)
+        lock (ApplicationModel.data)
         {
-            StopData d = logged[answers];
-            Console.WriteLine("answer: trial " + d.num + ", success " + d.success + ", stop trial " + d.isStop + "; stop delay " + stopDelay());
+            List<StopData> logged = ApplicationModel.data.stopData;
+            for (; answers < logged.Count; answers++)
+            {
+                StopData d = logged[answers];
+                Console.WriteLine("answer: trial " + d.num + ", success " + d.success + ", stop trial " + d.isStop + "; stop delay " + stopDelay());
+            }
         }
     }
 }
