@@ -109,15 +109,20 @@ public abstract class Scene
     }
 
     /// <summary>
-    /// Frames for this many seconds, or until the scene ends.
+    /// Frames until done answers true, the scene ends, or this many seconds pass.
     /// </summary>
-    public void play(double seconds)
+    public void playUntil(Func<bool> done, double seconds)
     {
         double end = clock.Elapsed.TotalSeconds + seconds;
-        while (!ended && clock.Elapsed.TotalSeconds < end)
+        while (!ended && !done() && clock.Elapsed.TotalSeconds < end)
         {
             step();
         }
+    }
+
+    public void play(double seconds)
+    {
+        playUntil(delegate() { return false; }, seconds);
     }
 
     public static bool has(string[] words, string word)

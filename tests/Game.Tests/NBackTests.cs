@@ -27,15 +27,6 @@ public class NBackTests : IDisposable
         Globals.nbackInjection = new nBackInjection();
     }
 
-    void playUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.Now.AddSeconds(10);
-        while (!done() && !scene.ended && DateTime.Now < end)
-        {
-            scene.step();
-        }
-    }
-
     List<NBackData> answers()
     {
         return ApplicationModel.data.nbackData;
@@ -46,9 +37,9 @@ public class NBackTests : IDisposable
     /// </summary>
     void answer(int trial, string line)
     {
-        playUntil(delegate() { return scene.shown.Count > trial; });
+        scene.playUntil(delegate() { return scene.shown.Count > trial; }, 10);
         scene.command(line);
-        playUntil(delegate() { return answers().Count > trial; });
+        scene.playUntil(delegate() { return answers().Count > trial; }, 10);
     }
 
     [Fact]
@@ -59,7 +50,7 @@ public class NBackTests : IDisposable
         answer(0, "l");
         answer(1, "r");
         answer(2, "l");
-        playUntil(delegate() { return false; });
+        scene.play(10);
 
         Assert.True(scene.ended);
         Assert.Equal(3, answers().Count);
@@ -102,7 +93,7 @@ public class NBackTests : IDisposable
     public void timeoutIsAFailureFlashedTooSlowExceptInAnAssessment()
     {
         start("numberofTrials=1", "nBack=1", "numberOfChoices=3", "fixationDurection=0", "showSymbolDurection=200");
-        playUntil(delegate() { return false; });
+        scene.play(10);
         Assert.Single(answers());
         Assert.False(answers()[0].success);
         Assert.False(answers()[0].repeat);
@@ -111,7 +102,7 @@ public class NBackTests : IDisposable
         EngineLoop.Quit();
         Globals.isAssessment = true;
         start("numberofTrials=1", "nBack=1", "numberOfChoices=3", "fixationDurection=0", "showSymbolDurection=200");
-        playUntil(delegate() { return false; });
+        scene.play(10);
         Assert.Single(answers());
         Assert.False(answers()[0].success);
         Assert.Null(scene.flashText);
@@ -122,7 +113,7 @@ public class NBackTests : IDisposable
     {
         UnityEngine.Random.InitState(2); // unforced, the fourth draw would differ from the third
         start("numberofTrials=4", "nBack=1", "numberOfChoices=3", "fixationDurection=0", "showSymbolDurection=100");
-        playUntil(delegate() { return false; });
+        scene.play(10);
 
         Assert.Equal(4, scene.shown.Count);
         Assert.NotEqual(scene.shown[0], scene.shown[1]);

@@ -27,15 +27,6 @@ public class StopTaskTests : IDisposable
         Globals.stopInjection = new StopTaskInjection();
     }
 
-    void playUntil(Func<bool> done)
-    {
-        DateTime end = DateTime.Now.AddSeconds(10);
-        while (!done() && !scene.ended && DateTime.Now < end)
-        {
-            scene.step();
-        }
-    }
-
     bool symbolShown()
     {
         return scene.sees.StartsWith("blue") || scene.sees.StartsWith("red");
@@ -46,18 +37,18 @@ public class StopTaskTests : IDisposable
     /// </summary>
     void trial(string key)
     {
-        playUntil(symbolShown);
+        scene.playUntil(symbolShown, 10);
         scene.play(0.45);
         if (!scene.sees.Contains("stop") && key != null)
         {
             scene.command(key);
         }
-        playUntil(delegate() { return !symbolShown(); });
+        scene.playUntil(delegate() { return !symbolShown(); }, 10);
     }
 
     string wanted()
     {
-        playUntil(symbolShown);
+        scene.playUntil(symbolShown, 10);
         return scene.sees.StartsWith("blue") ? "z" : "x";
     }
 
@@ -66,7 +57,7 @@ public class StopTaskTests : IDisposable
     {
         ApplicationModel.loginName = Guid.NewGuid().ToString("N"); // one export a name and minute
         start("numberofTrials=3", "numberofblocks=2", "numberOfStopTrials=1");
-        while (!scene.ended)
+        for (int i = 0; i < 10 && !scene.ended; i++)
         {
             trial(wanted());
         }
@@ -108,9 +99,9 @@ public class StopTaskTests : IDisposable
         Assert.True(ApplicationModel.data.getLatest().success);
         Assert.Equal(300, scene.stopDelay());
 
-        playUntil(delegate() { return scene.sees.Contains("stop"); });
+        scene.playUntil(delegate() { return scene.sees.Contains("stop"); }, 10);
         scene.command("z");
-        playUntil(delegate() { return ApplicationModel.data.stopData.Count == 2; });
+        scene.playUntil(delegate() { return ApplicationModel.data.stopData.Count == 2; }, 10);
         Assert.False(ApplicationModel.data.getLatest().success);
         Assert.True(ApplicationModel.data.getLatest().isStop);
         Assert.Equal(250, scene.stopDelay());
@@ -121,7 +112,7 @@ public class StopTaskTests : IDisposable
     {
         start("pad", "numberofTrials=1", "numberofblocks=1", "numberOfStopTrials=0");
         scene.command(wanted() == "z" ? "lb" : "rb");
-        playUntil(delegate() { return scene.ended; });
+        scene.playUntil(delegate() { return scene.ended; }, 10);
 
         Assert.Single(ApplicationModel.data.stopData);
         Assert.True(ApplicationModel.data.getLatest().success);

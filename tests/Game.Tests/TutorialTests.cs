@@ -15,11 +15,7 @@ public class TutorialTests : IDisposable
 
     void playUntil(Func<bool> done)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
-        while (!done() && DateTime.Now < end)
-        {
-            scene.step();
-        }
+        scene.playUntil(done, 10);
         Assert.True(done());
     }
 
