@@ -16,7 +16,6 @@ public class NBackScene : Scene
     int answers;
     int trials;
     Transform flashShown;
-    DateTime built = DateTime.Now;
 
     static readonly string[][] sets = new string[][]
     {
@@ -68,9 +67,8 @@ public class NBackScene : Scene
         };
         nback.DoneTesting += delegate()
         {
-            exported = ApplicationModel.loginName + " NBack " + DateTime.Now.ToString("yyyy M d HH-mm tt") + ".txt";
-            // ApplicationModel.exportfile refuses a second file of the same name and minute.
-            Console.WriteLine((File.GetLastWriteTime("data/" + exported) < built ? "export failed, already there: " : "exported ") + exported);
+            exported = newExport();
+            Console.WriteLine(exported == null ? "export failed, one of that name and minute is there" : "exported " + Path.GetFileName(exported));
             ended = true;
         };
         nback.doTest();

@@ -1,7 +1,9 @@
 // The host's part of a scene: each subclass builds a scene's objects and wires them as the scene
 // would, then takes the typed commands. Frames run in real time through EngineLoop.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -13,6 +15,7 @@ public abstract class Scene
     Stopwatch clock = Stopwatch.StartNew();
     double lastFrame;
     double padRelease = -1;
+    List<string> filesBefore;
 
     /// <summary>
     /// The object whose public fields the name=value arguments set, or null.
@@ -54,7 +57,8 @@ public abstract class Scene
         {
             return null;
         }
-        System.IO.Directory.CreateDirectory("data");
+        Directory.CreateDirectory("data");
+        scene.filesBefore = new List<string>(Directory.GetFiles("data"));
         string words = string.Empty;
         foreach (string arg in args)
         {
@@ -123,6 +127,22 @@ public abstract class Scene
     public void play(double seconds)
     {
         playUntil(delegate() { return false; }, seconds);
+    }
+
+    /// <summary>
+    /// The file that the scene's task exported to ./data, or null when none was written
+    /// (ApplicationModel.exportfile refuses a second one of the same name and minute).
+    /// </summary>
+    public string newExport()
+    {
+        foreach (string file in Directory.GetFiles("data"))
+        {
+            if (!filesBefore.Contains(file))
+            {
+                return file;
+            }
+        }
+        return null;
     }
 
     public static bool has(string[] words, string word)

@@ -15,7 +15,6 @@ public class StopTaskScene : Scene
     public bool gameOver;
     public string exported;
     int answers;
-    List<string> filesBefore;
 
     public override object settings()
     {
@@ -30,7 +29,6 @@ public class StopTaskScene : Scene
         {
             connectPad();
         }
-        filesBefore = new List<string>(Directory.GetFiles("data"));
         task = wire<StopTaskSimpleGame>();
         task.BlockEnd += delegate()
         {
@@ -112,14 +110,8 @@ public class StopTaskScene : Scene
         if (gameOver && !ended)
         {
             ended = true;
-            foreach (string file in Directory.GetFiles("data"))
-            {
-                if (!filesBefore.Contains(file))
-                {
-                    exported = file;
-                    Console.WriteLine("game over, exported " + Path.GetFileName(file));
-                }
-            }
+            exported = newExport();
+            Console.WriteLine("game over, " + (exported == null ? "export failed, one of that name and minute is there" : "exported " + Path.GetFileName(exported)));
         }
     }
 

@@ -61,7 +61,7 @@ public class NBackTests : IDisposable
             Assert.Equal(scene.shown[i], answers()[i].currentTag);
         }
         int symbols = 0;
-        foreach (string line in File.ReadAllLines("data/" + scene.exported))
+        foreach (string line in File.ReadAllLines(scene.exported))
         {
             string[] row = line.Split(',');
             symbols += row[1] == "SYMBOL" ? 1 : 0;
