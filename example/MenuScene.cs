@@ -81,12 +81,12 @@ public class MenuScene : Scene
         names.powerDescriptionLabel = powersLabel;
     }
 
-    static TrainerData trainer(int id, string name, string hero, bool unlocked, string[] powers, string nbackPower)
+    static TrainerData trainer(int id, string hero, string planet, bool unlocked, string[] powers, string nbackPower)
     {
-        GameObject g = new GameObject(name);
+        GameObject g = new GameObject(hero);
         TrainerData t = g.AddComponent<TrainerData>();
         t.id = id;
-        t.planetName = name;
+        t.planetName = planet;
         t.heroName = hero;
         t.unlockOverride = unlocked;
         t.powers = new TrainerBasic[powers.Length];

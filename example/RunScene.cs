@@ -10,7 +10,6 @@ public class RunScene : Scene
     {
         public float runSpeed = 5f;
         public float gravity = 20f;
-        public float cameraZ = -10f;
     }
 
     public Settings set = new Settings();
@@ -62,7 +61,7 @@ public class RunScene : Scene
         Globals.trainer = trainer;
 
         GameObject camera = new GameObject("Main Camera");
-        camera.transform.position = new Vector3(0f, 0f, set.cameraZ);
+        camera.transform.position = new Vector3(0f, 0f, -10f);
         camera.AddComponent<NewBehaviourScript>();
         cam = camera.transform;
 
@@ -86,6 +85,7 @@ public class RunScene : Scene
         torpedo.transform.position = new Vector3(14f, 0f, 0f);
         lane.indicator = ind;
         lane.torpedo = torpedo;
+        lane.explosion = new GameObject("Explosion").AddComponent<ParticleSystem>();
     }
 
     static TrainerBasic.State[] states(params TrainerBasic.State[] s)

@@ -270,7 +270,7 @@ public class BasicNBack : MonoBehaviour {
 				// Stored as now minus start. Example: started at 4000 and ended at 5000 gives
 				// 1000.
 				waitingEvent.duration = overallStopWatch.ElapsedMilliseconds - waitingEvent.time;
-				
+				ApplicationModel.data.addEvent(waitingEvent);
 			}
 		} 
 
@@ -350,9 +350,10 @@ public class BasicNBack : MonoBehaviour {
 							waited();
 			       }
 
-			       if(Input.touchCount >0){
+			       if(waitingForTouch && Input.touchCount >0){
 			       	Touch t1 = Input.GetTouch(0);
 			       	if(t1.phase == TouchPhase.Began){
+			       		time1 = overallStopWatch.ElapsedMilliseconds;
 				       	// The left half of the screen is the match answer and the right half is no
 				       	// match. A touch exactly at the centre is ignored.
 				       	if(t1.position.x < Screen.width/2){
@@ -466,6 +467,7 @@ public class BasicNBack : MonoBehaviour {
 			addData (new NBackData (trialsCount, false, (waitTime-overallStopWatch.ElapsedMilliseconds)/(WAITEDTIME), false, currentTag));
 		} else {
 		    correctAudio.Play();
+			responseEvent.special = "1";
 			addData (new NBackData (trialsCount, true, (waitTime-overallStopWatch.ElapsedMilliseconds)/(WAITEDTIME), false, currentTag));
 		}
 		afterPress ();
@@ -491,7 +493,7 @@ public class BasicNBack : MonoBehaviour {
 			addData (new NBackData (trialsCount, true, (waitTime-overallStopWatch.ElapsedMilliseconds)/(WAITEDTIME), true, currentTag));
 		} else {
 		    wrongAudio.Play();
-			
+			responseEvent.special = "0";
 			addData (new NBackData (trialsCount, false, (waitTime-overallStopWatch.ElapsedMilliseconds)/(WAITEDTIME), true, currentTag));
 		}
 		afterPress ();
@@ -509,7 +511,7 @@ public class BasicNBack : MonoBehaviour {
 	protected void responseEventHappen() {
 		responseEvent = new StopTaskEvent (trialsCount);
 		responseEvent.type = StopTaskEvent.STOPTASKEVENTTYPE.RESPONSE;
-		// Uses time1, the previous gamepad poll timestamp, not the current stopwatch time.
+		// Uses time1: the previous gamepad poll timestamp, or the frame time of a touch.
 		responseEvent.time = time1;
 		responseEvent.TTime = responseEvent.time - waitingEvent.time;
 		ApplicationModel.data.addEvent (responseEvent);

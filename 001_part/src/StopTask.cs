@@ -478,6 +478,7 @@ public class StopTask : MonoBehaviour
         symbolEvent = null;
         responseEvent = null;
         endTestEvent = null;
+        stoptime = 5000000;
         // Leaves timeScale alone while paused so the pause is not undone.
         if (!Globals.pause)
         {

@@ -145,7 +145,7 @@ public class StopTaskTutorial : StopTaskSimpleGame {
     public void completeTest()
     {
         var data = ApplicationModel.data.getLatest();
-        // A failed trial leaves the state unchanged, so the same step repeats.
+        // A failed trial leaves the state unchanged, so the same step repeats with the same symbol.
         if (currentStateTutorial == TutorialState.ToLeft)
         {
             if (data.success == true)
@@ -162,6 +162,7 @@ public class StopTaskTutorial : StopTaskSimpleGame {
             if (data.success == true)
             {
                 currentStateTutorial = TutorialState.PracticeSymbols;
+                randomChoice = true;
                 // Symbol practice: 2 blocks of 6 trials with no stop trials.
                 stopInjection = new StopTaskInjection();
                 stopInjection.numberofblocks = 2;
@@ -226,7 +227,6 @@ public class StopTaskTutorial : StopTaskSimpleGame {
             left.IsVisible = false;
             nextButton.IsVisible = false;
             Globals.pause = false;
-            randomChoice = true;
         }
         else if (currentStateTutorial == TutorialState.ToRight )
         {
@@ -234,7 +234,6 @@ public class StopTaskTutorial : StopTaskSimpleGame {
             right.IsVisible = false;
             nextButton.IsVisible = false;
             Globals.pause = false;
-            randomChoice = true;
 
         }
         else if (currentStateTutorial == TutorialState.ToStop)

@@ -73,6 +73,7 @@ public class Torpedo : MonoBehaviour
 
 	public void ResetThis()
 	{
+		StopAllCoroutines();
 		canMove = false;
 		paused = false;
 		torpedo.transform.position = originalPos;
@@ -83,6 +84,7 @@ public class Torpedo : MonoBehaviour
 
 	public void TargetHit(bool playExplosion)
 	{
+		if (playExplosion) explosion.Play();
 		canMove = false;
 		paused = false;
 		torpedo.transform.position = originalPos;

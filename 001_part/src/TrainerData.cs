@@ -45,7 +45,7 @@ public class TrainerData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Every power handles the event, but only the last power's result is returned. It is false
+    /// Every power handles the event, and the result is true when any of them applied. It is false
     /// when the list is empty or the game is JUMP.
     /// </summary>
     public bool applyPowers(TrainerBasic.State state, bool onDoubleJump , bool onJump , bool onFall)
@@ -55,7 +55,7 @@ public class TrainerData : MonoBehaviour {
         {
             for (int i = 0; i < powers.Length; i++)
             {
-                power = powers[i].handleEvent(state, onDoubleJump, onJump, onFall );
+                power = powers[i].handleEvent(state, onDoubleJump, onJump, onFall ) || power;
             }
         }
         return power;

@@ -31,13 +31,13 @@ public class TrainerNameHandler : MonoBehaviour
 
         if (data.isUnlocked)
         {
-            label.Text = data.planetName;
+            label.Text = data.heroName;
             powerDescriptionLabel.Text = data.powersString;
         }
         else
         {
             label.Text = "?";
-            powerDescriptionLabel.Text = "Rescue this hero from planet " + data.heroName + " in Mission Control.";
+            powerDescriptionLabel.Text = "Rescue this hero from planet " + data.planetName + " in Mission Control.";
         }
     }
 }

@@ -26,7 +26,7 @@ public partial class NewBehaviourScript : MonoBehaviour
 		vector.x = player.position.x + offset;
 		// Only x is replaced, so the distance is purely horizontal; within deadZone the camera
 		// holds still.
-		if (!(Vector3.Distance(vector, player.position) <= deadZone))
+		if (!(Vector3.Distance(vector, transform.position) <= deadZone))
 		{
 			// Lerp clamps t to 1, so large steps snap to the target.
 			transform.position = Vector3.Lerp(transform.position, vector, speed * Time.fixedDeltaTime);

@@ -486,5 +486,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        /// <summary>
+        /// Nothing is drawn here.
+        /// </summary>
+        public void Play()
+        {
+        }
     }
 }

@@ -65,9 +65,9 @@ public class NBackTests : IDisposable
         {
             string[] row = line.Split(',');
             symbols += row[1] == "SYMBOL" ? 1 : 0;
-            if (row[1] == "FIXATE")
+            if (row[1] == "FIXATE" || row[1] == "RESPONSE")
             {
-                Assert.True(long.Parse(row[6]) > 0);
+                Assert.True(long.Parse(row[row[1] == "FIXATE" ? 6 : 4]) > 0);
             }
         }
         Assert.Equal(3, symbols);

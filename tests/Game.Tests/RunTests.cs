@@ -138,10 +138,11 @@ public class RunTests : System.IDisposable
     [Fact]
     public void cameraHoldsStillInsideDeadZoneAndFollowsOutsideIt()
     {
-        // The dead zone is measured from the point at the player's x and the camera's y and z.
+        // The dead zone is horizontal, whatever the camera's height and depth.
         GameObject player = new GameObject("Player");
-        player.transform.position = new Vector3(5f, 0.1f, 0f);
+        player.transform.position = new Vector3(0.1f, 1f, 0f);
         Transform cam = new GameObject("Camera").AddComponent<NewBehaviourScript>().transform;
+        cam.position = new Vector3(0f, 0f, -10f);
         EngineLoop.Step(0.02f);
         Assert.Equal(0f, cam.position.x);
         player.transform.position = new Vector3(5f, 1f, 0f);
@@ -191,5 +192,13 @@ public class RunTests : System.IDisposable
             Assert.False(scene.torpedo.activeSelf);
             Assert.Equal(14f, scene.torpedo.transform.position.x);
         }
+
+        // A reset during the warning ends it: no torpedo comes.
+        scene.command("torpedo");
+        EngineLoop.Step(1f);
+        scene.command("hit");
+        EngineLoop.Step(2.5f);
+        EngineLoop.Step(0.1f);
+        Assert.False(scene.indicator.gameObject.activeSelf || scene.torpedo.activeSelf);
     }
 }

@@ -11,10 +11,8 @@ public class StopTaskTests : IDisposable
     StopTaskScene start(params string[] args)
     {
         Globals.stopInjection = new StopTaskInjection();
-        List<string> all = new List<string>(args);
-        all.Add("timeBeforeFixation=0");
-        all.Add("fixationDurection=100");
-        all.Add("showSymbolDurection=1000");
+        List<string> all = new List<string>(new string[] { "timeBeforeFixation=0", "fixationDurection=100", "showSymbolDurection=1000" });
+        all.AddRange(args);
         scene = (StopTaskScene)Scene.start("stoptask", all.ToArray());
         return scene;
     }
@@ -73,7 +71,17 @@ public class StopTaskTests : IDisposable
         Assert.Equal(2, stops);
         Assert.Equal(2, scene.blockEnds);
         Assert.True(scene.gameOver);
-        Assert.Contains(",SYMBOL,", File.ReadAllText(scene.exported));
+        int symbols = 0;
+        foreach (string line in File.ReadAllLines(scene.exported))
+        {
+            string[] row = line.Split(',');
+            if (row[1] == "SYMBOL")
+            {
+                symbols++;
+                Assert.True(long.Parse(row[9]) >= long.Parse(row[3]));
+            }
+        }
+        Assert.Equal(6, symbols);
     }
 
     [Fact]
@@ -105,6 +113,16 @@ public class StopTaskTests : IDisposable
         Assert.False(ApplicationModel.data.getLatest().success);
         Assert.True(ApplicationModel.data.getLatest().isStop);
         Assert.Equal(250, scene.stopDelay());
+    }
+
+    [Fact]
+    public void aStopSignalDueAfterTheAnswerWindowIsDroppedWithItsTrial()
+    {
+        start("numberofTrials=2", "numberofblocks=1", "numberOfStopTrials=2", "usePastSessionStopTime=false", "stopTimeSet=1200", "timeBeforeFixation=500");
+        trial(null);
+        trial(null);
+        Assert.True(scene.gameOver);
+        Assert.Equal(2, ApplicationModel.data.stopData.Count);
     }
 
     [Fact]

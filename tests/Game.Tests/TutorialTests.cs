@@ -96,7 +96,7 @@ public class TutorialTests : IDisposable
 
         playUntil(delegate() { return scene.tutorial.left.IsVisible; });
         scene.command("next");
-        scene.command(wanted());
+        scene.command("z");
         playUntil(delegate() { return scene.tutorial.right.IsVisible; });
         scene.command("next");
         scene.command("z");
