@@ -195,8 +195,7 @@ public class BasicNBack : MonoBehaviour {
 
 		// Assumes the choice set holds at least 8 entries.
 		for(int i = 0; i < 8; i++){
-			GameObject a = choices[i];
-			a.renderer.enabled = false;
+			choices[i].renderer.enabled = false;
 		}
 
 		fixate.renderer.enabled = false;
@@ -228,12 +227,12 @@ public class BasicNBack : MonoBehaviour {
 		if (Globals.pause) {
 						return;
 				}
-		if ((currentState == ProjectState.DONOTHING)) {
+		if (currentState == ProjectState.DONOTHING) {
 						if (testKeyboard) {
 						} else {
 								// Scans pads 0..3. When several are connected, the highest index
 								// wins.
-								if ((!playerIndexSet || !prevState.IsConnected)) {
+								if (!playerIndexSet || !prevState.IsConnected) {
 										for (int i=0; i < 4; ++i) {
 												PlayerIndex testPlayerIndex = (PlayerIndex)i;
 												if (GamePad.GetState (testPlayerIndex).IsConnected) {
@@ -351,14 +350,14 @@ public class BasicNBack : MonoBehaviour {
 			       }
 
 			       if(waitingForTouch && Input.touchCount >0){
-			       	Touch t1 = Input.GetTouch(0);
-			       	if(t1.phase == TouchPhase.Began){
+			       	Touch touch = Input.GetTouch(0);
+			       	if(touch.phase == TouchPhase.Began){
 			       		time1 = overallStopWatch.ElapsedMilliseconds;
 				       	// The left half of the screen is the match answer and the right half is no
 				       	// match. A touch exactly at the centre is ignored.
-				       	if(t1.position.x < Screen.width/2){
+				       	if(touch.position.x < Screen.width/2){
 								leftPressed();
-				       	} else if (t1.position.x > Screen.width/2){
+				       	} else if (touch.position.x > Screen.width/2){
 								rightPressed();
 				       	}
 		       	 	}

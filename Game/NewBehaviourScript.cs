@@ -22,14 +22,14 @@ public partial class NewBehaviourScript : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		Vector3 vector = transform.position;
-		vector.x = player.position.x + offset;
+		Vector3 target = transform.position;
+		target.x = player.position.x + offset;
 		// Only x is replaced, so the distance is purely horizontal; within deadZone the camera
 		// holds still.
-		if (!(Vector3.Distance(vector, transform.position) <= deadZone))
+		if (Vector3.Distance(target, transform.position) > deadZone)
 		{
 			// Lerp clamps t to 1, so large steps snap to the target.
-			transform.position = Vector3.Lerp(transform.position, vector, speed * Time.fixedDeltaTime);
+			transform.position = Vector3.Lerp(transform.position, target, speed * Time.fixedDeltaTime);
 		}
 	}
 

@@ -30,14 +30,14 @@ public partial class Pulse : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if ((bool)player)
+		if (player)
 		{
-			float num = (Time.time - startTime) / duration;
-			// Lerp clamps num, so scale never overshoots.
-			transform.localScale = Vector3.Lerp(minGlowSize, maxGlowSize, num);
+			float progress = (Time.time - startTime) / duration;
+			// Lerp clamps progress, so scale never overshoots.
+			transform.localScale = Vector3.Lerp(minGlowSize, maxGlowSize, progress);
 			// At the end of each half-cycle the endpoints swap, reversing direction and restarting
 			// the timer.
-			if (!(num < 1f))
+			if (!(progress < 1f))
 			{
 				startTime = Time.time;
 				Vector3 vector = maxGlowSize;

@@ -633,9 +633,9 @@ public class StopTask : MonoBehaviour
                 {
                     // Alpha falls from 1 to 0 over the fixation. 250 ms into a 1000 ms fixation
                     // gives 0.75.
-                    float tempt = (timePassed - overallStopWatch.ElapsedMilliseconds) / FOCUSSHOWTIME;
+                    float alpha = (timePassed - overallStopWatch.ElapsedMilliseconds) / FOCUSSHOWTIME;
                     tempColor = currentCube.color;
-                    tempColor.a = tempt;
+                    tempColor.a = alpha;
                     currentCube.color = tempColor;
                 }
                 if (timePassed <= overallStopWatch.ElapsedMilliseconds)
@@ -712,8 +712,8 @@ public class StopTask : MonoBehaviour
                 else if (fadeSymbols)
                 {
                     // Scale shrinks from 1 to 0 across the window. Halfway through it is 0.5.
-                    float tempt = (waitTime - overallStopWatch.ElapsedMilliseconds) / WAITEDTIME;
-                    currentCube.transform.localScale = new Vector3(tempt, tempt, 0);
+                    float scale = (waitTime - overallStopWatch.ElapsedMilliseconds) / WAITEDTIME;
+                    currentCube.transform.localScale = new Vector3(scale, scale, 0);
                 }
             }
         }
