@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public partial class NewBehaviourScript : MonoBehaviour
+public class NewBehaviourScript : MonoBehaviour
 {
 	public float deadZone;
 	public float speed;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public partial class Pulse : MonoBehaviour
+public class Pulse : MonoBehaviour
 {
 	public float growSize;
 	public float duration;
